@@ -11,9 +11,9 @@ namespace ABHA_Verification
         /// <summary>
         /// Returns true only after a response body is read; on any exception, including non-success
         /// HTTP statuses thrown by GetResponse, responseXML holds only the exception message and
-        /// false is returned.
+        /// false is returned. An authHeader, when given, is sent as "Authorization: Bearer authHeader".
         /// </summary>
-        public Boolean callApi1(string url, string requestXML,ref string responseXML)
+        public Boolean callApi1(string url, string requestXML,ref string responseXML, string authHeader = null)
         {
    
             string StatusCode = string.Empty;
@@ -31,6 +31,7 @@ namespace ABHA_Verification
                 webrequest.Headers.Add("TIMESTAMP", TIMESTAMP);
                 webrequest.Headers.Add("REQUEST-ID", REQUESTID);
                 webrequest.Headers.Add("X-CM-ID", "sbx");
+                if (authHeader != null) webrequest.Headers.Add("Authorization", "Bearer " + authHeader);
 
                 webrequest.ProtocolVersion = HttpVersion.Version11;
                 webrequest.ContentType = "application/json";

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -44,7 +45,7 @@ namespace ABHA_Verification
                 // 180000 ms is three minutes for both the connection and the response.
                 webrequest.Timeout = 180000;
                 //Assign Proxy
-                webrequest.Proxy = new WebProxy("203.0.113.10", 80);
+                webrequest.Proxy = new WebProxy(ConfigurationManager.AppSettings["proxy"]);
 
                 //Write our post data in the request just like the website form
                 using (Stream requestStream = webrequest.GetRequestStream())
@@ -60,6 +61,7 @@ namespace ABHA_Verification
                 int StatusCodes = (int)webresponse.StatusCode;
                 StreamReader sr = new StreamReader(webresponse.GetResponseStream(), Encoding.UTF8);
                 string serviceResponse = sr.ReadToEnd();
+                webresponse.Close();
                
                 // The caller strips the status prefix by text, e.g. "202_{...}" becomes "{...}",
                 // so this status_body format must stay in step with it.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Configuration;
 using System.Security.Cryptography;
 using System.ServiceModel;
 using System.ServiceModel.Web;
@@ -18,8 +19,8 @@ namespace ABHA_Verification
             string Response = string.Empty;
             Hashtable hs = new Hashtable();
             DAL dL = new DAL();
-            string getTokenUrl = "https://dev.abdm.gov.in/api/hiecm/gateway/v3/sessions";
-            string url = "https://dev.abdm.gov.in/global/api/v3/identity/authentication";
+            string getTokenUrl = ConfigurationManager.AppSettings["getTokenUrl"];
+            string url = ConfigurationManager.AppSettings["url"];
             APIRequest apiRequest = new APIRequest();
             GetTokenRequest tokenRequest = new GetTokenRequest();
             string authHeader = string.Empty;
@@ -50,7 +51,7 @@ namespace ABHA_Verification
                 // Each request is logged twice, once under this service's own URI and once under
                 // the gateway URI, and both rows then get the same gateway response.
                 hs.Clear();
-                hs.Add("@RequestUri", HttpContext.Current.Request.Url.ToString());
+                hs.Add("@RequestUri", WebOperationContext.Current.IncomingRequest.UriTemplateMatch.RequestUri.ToString());
                 hs.Add("@RequestMessage", Request);
                 // The ids returned by the insert procedure are needed to attach the response to
                 // the same rows.

@@ -34,19 +34,17 @@ namespace ABHA_Verification
                 getTokenRequest.grantType = "client_credentials";
                 getTokenResponse = new JavaScriptSerializer().Serialize(getTokenRequest);
 
-                // The boolean result is ignored, so a failure shows up only as an unparseable
-                // response.
-                tokenRequest.callApi1(getTokenUrl, getTokenResponse, ref response);
-                // Only the prefix "202_" is removed; on any other status or a failed call, the
-                // text left is not token JSON and deserializing throws.
-                response = response.Replace("202_", "");
+                // A failed call throws its own message.
+                if (!tokenRequest.callApi1(getTokenUrl, getTokenResponse, ref response)) throw new Exception(response);
+                // Only the status prefix, e.g. "202_", is removed, up to its first "_".
+                response = response.Substring(response.IndexOf('_') + 1);
                 getTokenRes tokenResJson = new JavaScriptSerializer().Deserialize<ABHA_Verification.getTokenRes>(response);
                 authHeader = tokenResJson.accessToken;
                  Request = new JavaScriptSerializer().Serialize(Req1);
                 apiRequest.callApi(url, Request, ref Response, authHeader);
-                // Only "200_" is stripped, so any other status keeps its prefix in the returned
-                // and logged text.
-                Response = Response.Replace("200_", "");
+                // Only a leading "200_" is stripped, so any other status keeps its prefix in the
+                // returned and logged text.
+                if (Response.StartsWith("200_")) Response = Response.Substring(4);
                 #region INSERT tokenise LOG DETAILS
                 // Each request is logged twice, once under this service's own URI and once under
                 // the gateway URI, and both rows then get the same gateway response.

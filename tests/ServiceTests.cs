@@ -26,13 +26,15 @@ namespace ABHA_Verification.Tests
             }
         }
 
-        // The call's two log rows: one under the service's URI, one under the gateway's, each with the reply.
+        // The call's two log rows, the last two with its number: one under the service's URI, one under the gateway's, each with the reply.
         static void assertLogged(string abhaNumber, string reply)
         {
             using (MySqlConnection con = new MySqlConnection("Server=127.0.0.1;Database=ABHA_Verification;User ID=abha;Password=abha"))
             {
                 con.Open();
-                MySqlDataReader rows = new MySqlCommand("SELECT RequestUri, RequestMessage, ResMessage FROM ServiceLog ORDER BY Id DESC LIMIT 2", con).ExecuteReader();
+                MySqlCommand cmd = new MySqlCommand("SELECT RequestUri, RequestMessage, ResMessage FROM ServiceLog WHERE RequestMessage LIKE @number ORDER BY Id DESC LIMIT 2", con);
+                cmd.Parameters.AddWithValue("@number", "%\"abhaNumber\":\"" + abhaNumber + "\"%");
+                MySqlDataReader rows = cmd.ExecuteReader();
                 foreach (string uri in new[] { GatewayUri, ServiceUri })
                 {
                     Assert.True(rows.Read());

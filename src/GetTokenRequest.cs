@@ -17,7 +17,6 @@ namespace ABHA_Verification
         public Boolean callApi1(string url, string requestXML,ref string responseXML, string authHeader = null)
         {
    
-            string StatusCode = string.Empty;
             try
             {
                 HttpWebRequest webrequest = (HttpWebRequest)WebRequest.Create(url);
@@ -36,12 +35,11 @@ namespace ABHA_Verification
 
                 webrequest.ProtocolVersion = HttpVersion.Version11;
                 webrequest.ContentType = "application/json";
-                string sendPostDate = requestXML;
 
 
                 // Length is counted in UTF-8 bytes, not characters, to match the bytes written
                 // below; a mismatch makes the write fail.
-                webrequest.ContentLength = System.Text.Encoding.UTF8.GetByteCount(sendPostDate);
+                webrequest.ContentLength = System.Text.Encoding.UTF8.GetByteCount(requestXML);
                 // 180000 ms is three minutes for both the connection and the response.
                 webrequest.Timeout = 180000;
                 //Assign Proxy
@@ -51,7 +49,7 @@ namespace ABHA_Verification
                 using (Stream requestStream = webrequest.GetRequestStream())
                 {
                     if (requestStream == null) return false;
-                    byte[] requestBytes = System.Text.Encoding.UTF8.GetBytes(sendPostDate);
+                    byte[] requestBytes = System.Text.Encoding.UTF8.GetBytes(requestXML);
                     //Write the bytes out
                     requestStream.Write(requestBytes, 0, requestBytes.Length);
                     requestStream.Close();

@@ -24,7 +24,6 @@ namespace ABHA_Verification
             APIRequest apiRequest = new APIRequest();
             GetTokenRequest tokenRequest = new GetTokenRequest();
             string authHeader = string.Empty;
-             uploadResFailure uploadResFailure = new uploadResFailure();
             try
             {
 

@@ -14,7 +14,7 @@ namespace ABHA_Verification
         public string ABHA_VerficationReq(UploadReq Req1)
         { 
             string response = string.Empty;
-            string getTokenResponse = string.Empty;
+            string getTokenRequestJson = string.Empty;
             string Request = string.Empty;
             string Response = string.Empty;
             Hashtable hs = new Hashtable();
@@ -31,10 +31,10 @@ namespace ABHA_Verification
                 getTokenRequest.clientId = "YOUR_CLIENT_ID";
                 getTokenRequest.clientSecret = "YOUR_CLIENT_SECRET";
                 getTokenRequest.grantType = "client_credentials";
-                getTokenResponse = new JavaScriptSerializer().Serialize(getTokenRequest);
+                getTokenRequestJson = new JavaScriptSerializer().Serialize(getTokenRequest);
 
                 // A failed call throws its own message.
-                if (!tokenRequest.callApi1(getTokenUrl, getTokenResponse, ref response)) throw new Exception(response);
+                if (!tokenRequest.callApi1(getTokenUrl, getTokenRequestJson, ref response)) throw new Exception(response);
                 // Only the status prefix, e.g. "202_", is removed, up to its first "_".
                 response = response.Substring(response.IndexOf('_') + 1);
                 getTokenRes tokenResJson = new JavaScriptSerializer().Deserialize<ABHA_Verification.getTokenRes>(response);
